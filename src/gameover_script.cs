@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class gameover_script : MonoBehaviour
+{
+
+	void Update () {
+	   
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Component placed on notification entries.
+/// </summary>
+public class notifica_player_script : MonoBehaviour
+{
+
+	
+}
