@@ -630,7 +630,7 @@ public class NetworkManager : PunBehaviour
 
     }
 
-    void onDisconnectedFromPhoton()
+    void OnDisconnectedFromPhoton()
     {
         Debug.Log("on diconnected from photon");
     }

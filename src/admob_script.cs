@@ -15,6 +15,7 @@ public class admob_script : MonoBehaviour
     {
         string appId = "YOUR_ADMOB_APP_ID";
         MobileAds.Initialize(appId);
+        RequestBanner();
 
     }
 
@@ -28,7 +29,7 @@ public class admob_script : MonoBehaviour
 
         // Load the banner with the request.
         bannerView.LoadAd(request);
-        // Set only once RequestBanner has run; until then it stays at 0.
+        // Set once Start has requested the banner; until then it stays at 0.
         heightPixels=bannerView.GetHeightInPixels();
         Debug.Log("heightPixels" + heightPixels);
     }

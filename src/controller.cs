@@ -112,7 +112,7 @@ public class controller : Photon.PunBehaviour
 
     }
 
-    void onJoinedLobby()
+    void OnJoinedLobby()
     {    
         
     }

@@ -69,7 +69,7 @@ public class controller2 : Photon.PunBehaviour
 
     }
 
-    void onJoinedLobby()
+    void OnJoinedLobby()
     {
         Debug.Log("on joined lobby controller");
     }

@@ -89,7 +89,7 @@ public class controller3 : Photon.PunBehaviour
         background_obj.GetComponent<scroll>().speed = 0.1f;
     }
 
-    void onJoinedLobby()
+    void OnJoinedLobby()
     {
         Debug.Log("on joined lobby controller");
     }

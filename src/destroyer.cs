@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class destroyer : MonoBehaviour
 {
-    void onTriggerEnter(Collider other)
+    void OnTriggerEnter(Collider other)
     {
         Debug.Log("enter boundary");
 

@@ -17,8 +17,10 @@ public class onesignalmanager : MonoBehaviour {
         Debug.Log("start onesignal manager");
         // Auto prompt asks the user for push permission on first launch; launch URLs open inside
         // the app.
+        OneSignal.permissionObserver += OneSignal_permissionObserver;
         OneSignal.StartInit("YOUR_ONESIGNAL_APP_ID")
           .HandleNotificationOpened(HandleNotificationOpened)
+          .HandleNotificationReceived(HandleNotificationReceived)
           .Settings(new Dictionary<string, bool>() {
          {"kOSSettingsAutoPrompt", true},
          {"kOSSettingsInAppLaunchURL", true}}
@@ -60,8 +62,7 @@ public class onesignalmanager : MonoBehaviour {
     }
  
     /// <summary>
-    /// Logs the body of a received notification; it is not registered with the init builder in
-    /// Start.
+    /// Logs the body of a received notification; registered with the init builder in Start.
     /// </summary>
     static void HandleNotificationReceived(OSNotification notification)
     {

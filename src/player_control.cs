@@ -445,6 +445,7 @@ public class player_control : Photon.PunBehaviour
         string adUnitId = "YOUR_AD_UNIT_ID";
         // Initialize an InterstitialAd.
         interstitial = new InterstitialAd(adUnitId);
+        interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the interstitial with the request.
