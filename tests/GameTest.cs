@@ -73,6 +73,14 @@ public abstract class GameTest : IDisposable
         return nm = Find<NetworkManager>();
     }
 
+    protected void Register(string name)
+    {
+        nm.NamePlayerPanel.SetActive(true);
+        nm.NamePlayerPanel.GetComponent<nameplayerpanel_script>().SetPlayerName(name);
+        Scenes.Press("NameContinueButton");
+        Engine.Frame();
+    }
+
     /// <summary>Starts the versus game scene in an offline room, as single player does.</summary>
     protected GameObject SinglePlayerGame()
     {
@@ -89,8 +97,13 @@ public abstract class GameTest : IDisposable
     protected static string[] Texts(Component row) => row.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
     protected static void Click(Component c) => c.GetComponent<Button>().onClick.Invoke();
 
-    protected static GameObject Enemy(Func<controller, GameObject> which) =>
-        UnityEngine.Object.Instantiate(which(Find<controller>()), new Vector3(40, 5, 0), Quaternion.identity);
+    /// <summary>Spawns one of the versus controller's enemies or fruits, and runs its first frame.</summary>
+    protected static GameObject Enemy(Func<controller, GameObject> which)
+    {
+        var spawned = UnityEngine.Object.Instantiate(which(Find<controller>()), new Vector3(40, 5, 0), Quaternion.identity);
+        Engine.Frame();
+        return spawned;
+    }
 
     protected static void SetLanguage(string lang) => Environment.SetEnvironmentVariable("LANG", lang);
 }

@@ -77,14 +77,6 @@ public class MenuTests : GameTest
         Assert.Equal("Ann", nm.inputFieldMulti.text);
     }
 
-    void Register(string name)
-    {
-        nm.NamePlayerPanel.SetActive(true);
-        nm.NamePlayerPanel.GetComponent<nameplayerpanel_script>().SetPlayerName(name);
-        Scenes.Press("NameContinueButton");
-        Engine.Frame();
-    }
-
     [Fact]
     public void Job03_NameRegistration_PostsNameAndPushIdThenOpensSettings()
     {
