@@ -41,8 +41,8 @@ public class NetworkManager : PunBehaviour
     public Toggle m_Toggle;
     public Toggle notification_Toggle;
     public Toggle music_Toggle;
-    public static bool UseYuorFace;
-    public static bool UseNotifications;
+    public static bool UseYuorFace = true;
+    public static bool UseNotifications = true;
     public static bool UseMusic;
     public GameObject mask_testa_ui;
     public static Texture2D texture1 = null;
@@ -223,10 +223,6 @@ public class NetworkManager : PunBehaviour
 
 
         
-        // Defaults here are overwritten again by OnEnable on later enables if saved prefs exist;
-        // OnEnable runs before Start, so on first load these lines win for this session.
-        UseYuorFace = true;
-        UseNotifications = true;
 
         // Set to 1 elsewhere to reopen straight onto the score panel when this scene loads.
         if(openscorepanel==1)

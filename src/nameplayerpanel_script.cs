@@ -81,13 +81,12 @@ public class nameplayerpanel_script : MonoBehaviour {
 	public void SetPlayerName(string value)
 	{
 
-		// The blank check runs before filtering, so input such as "!!!" passes it and is stored as
-		// an empty name. Whitespace-only input falls back to "Anonymous" and clears the stored
-		// name.
+		// Keeps only ASCII letters, digits, spaces and hyphens, so "Zoë_99!" becomes "Zo99". The
+		// blank check runs after filtering: input such as "!!!" or whitespace only falls back to
+		// "Anonymous" and clears the stored name.
+		value = Regex.Replace(value, "[^a-zA-Z0-9 -]", string.Empty);
 		if (value.Trim().Length > 0)
 		{
-			// Keeps only ASCII letters, digits, spaces and hyphens, so "Zoë_99!" becomes "Zo99".
-			value = Regex.Replace(value, "[^a-zA-Z0-9 -]", string.Empty);
 			value = value.Trim();
 			PhotonNetwork.playerName = value;
 			PlayerPrefs.SetString(playerNamePrefKey, value);		//it keeps the setting also when closing the app

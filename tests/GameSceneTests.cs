@@ -211,9 +211,12 @@ public class GameSceneTests : GameTest
         Engine.Call(dog.GetComponent<script_dog>(), "OnPhotonSerializeView", new object[] { stream, null });
         Engine.Call(copy.GetComponent<script_dog>(), "OnPhotonSerializeView", new object[] { new PhotonStream(false, stream.ToArray()), null });
         Assert.Equal(dog.transform.position, copy.transform.position);
+        var stray = Enemy(c => c.bassotto_palloncino).transform.GetChild(0).gameObject;
         Engine.Trigger(dog, GameObject.Find("Boundary"));
+        Engine.Trigger(stray, GameObject.Find("Boundary"));
         Engine.Frame();
         Assert.False(dog);
+        Assert.False(stray);
 
         var carrier = Enemy(c => c.bassotto_palloncino);
         var balloon = carrier.transform.GetChild(0).gameObject;

@@ -72,6 +72,8 @@ public class MenuTests : GameTest
         nm.NamePlayerPanel.GetComponent<nameplayerpanel_script>().SetPlayerName("Ann");
         nm.NamePlayerPanel.GetComponent<nameplayerpanel_script>().SetPlayerName("   ");
         Assert.Equal("Anonymous", PhotonNetwork.playerName);
+        nm.NamePlayerPanel.GetComponent<nameplayerpanel_script>().SetPlayerName("!!!");
+        Assert.Equal("Anonymous", PhotonNetwork.playerName);
         Assert.True(PlayerPrefs.HasKey("PlayerName"));
         Assert.Equal("", PlayerPrefs.GetString("PlayerName"));
         Assert.Equal("Ann", nm.inputFieldMulti.text);
@@ -159,6 +161,7 @@ public class MenuTests : GameTest
 
         Menu();
         Assert.Equal((false, false, true), (nm.m_Toggle.isOn, nm.music_Toggle.isOn, nm.notification_Toggle.isOn));
+        Assert.False(NetworkManager.UseYuorFace);
     }
 
     [Fact]

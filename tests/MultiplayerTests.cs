@@ -69,6 +69,7 @@ public class MultiplayerTests : GameTest
         Menu();
         PhotonNetwork.HostRemoteRoom("7", "Eve");
         PhotonNetwork.Disconnect();
+        Assert.Contains("on diconnected from photon", log.ToString());
         nm.PanelRomms.SetActive(true);
         Engine.Frame();
         Assert.Empty(nm.PanelRomms.GetComponentsInChildren<RoomListItem_script>());
