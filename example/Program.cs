@@ -24,6 +24,7 @@ public static class Program
         Scenes.Press("NameContinueButton");
         Engine.Run(0.5f);
         Show("name", PhotonNetwork.playerName + (nm.playersettingsingle.activeSelf ? " (registered)" : " (" + nm.NamePlayerPanel.GetComponent<nameplayerpanel_script>().warning.text + ")"));
+        if (!nm.playersettingsingle.activeSelf) return;
         Scenes.Press("ColorRightButton");
         Show("colour", nm.testa_ui.GetComponent<Image>().color);
 

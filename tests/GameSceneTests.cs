@@ -84,10 +84,8 @@ public class GameSceneTests : GameTest
     [Fact]
     public void Job17_CoopFruitLevel_RowThenLevelThree()
     {
-        PhotonNetwork.offlineMode = true;
-        PhotonNetwork.CreateRoom("coop");
-        Engine.LoadScene(2);
-        Engine.Run(2.2f);
+        SinglePlayerGame(2);
+        Engine.Run(2.1f);
         Assert.Equal(10, All<denaro_script>().Count(f => f.speed == 35));
         Engine.Run(2f);
         Assert.Equal("livello 3", Text("gameovertext1"));
@@ -98,11 +96,9 @@ public class GameSceneTests : GameTest
     [Fact]
     public void Job18_CoopEndlessLevel_WavesFromItsOwnPools()
     {
-        PhotonNetwork.offlineMode = true;
-        PhotonNetwork.CreateRoom("coop");
-        Engine.LoadScene(3);
+        SinglePlayerGame(3);
         var c = Find<controller3>();
-        Engine.Run(2.2f);
+        Engine.Run(2.1f);
         Assert.Equal((25f, 10f, 15f), (c.bassotto_razzo.GetComponent<bassotto_razzo_script>().speed,
             c.bassotto_palloncino.GetComponent<bassotto_palloncino_script>().speed, c.bassotto_running.GetComponent<bassotto_running_script>().speed));
         Assert.Equal(2, Enemies());

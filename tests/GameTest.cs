@@ -46,6 +46,7 @@ public abstract class GameTest : IDisposable
     {
         server.StopAsync().Wait();
         Console.SetOut(console);
+        Directory.Delete(dataPath, true);
     }
 
     protected void StartServer()
@@ -81,12 +82,12 @@ public abstract class GameTest : IDisposable
         Engine.Frame();
     }
 
-    /// <summary>Starts the versus game scene in an offline room, as single player does.</summary>
-    protected GameObject SinglePlayerGame()
+    /// <summary>Starts a game scene (the versus game unless told) in an offline room, as single player does.</summary>
+    protected GameObject SinglePlayerGame(int buildIndex = 1)
     {
         PhotonNetwork.offlineMode = true;
         PhotonNetwork.CreateRoom("some name");
-        Engine.LoadScene(1);
+        Engine.LoadScene(buildIndex);
         Engine.Frame();
         return GameObject.FindGameObjectWithTag("Player");
     }

@@ -172,6 +172,8 @@ public class MultiplayerTests : GameTest
         Scenes.Press("NotificationsButton");
         Engine.Run(0.3f);
         var rows = nm.NotificationPanel.GetComponentsInChildren<Image_notification_item_script>();
+        Engine.Run(5.2f);
+        Assert.Equal(rows, nm.NotificationPanel.GetComponentsInChildren<Image_notification_item_script>());
 
         Click(rows[0].transform.GetChild(1));
         Assert.False(PhotonNetwork.inRoom);
