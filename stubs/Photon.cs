@@ -21,7 +21,6 @@ public class PhotonPlayer
     public string name { get => NickName; set => NickName = value; }
     public object TagObject { get; set; }
     public ExitGames.Client.Photon.Hashtable CustomProperties { get; } = new ExitGames.Client.Photon.Hashtable();
-    public bool IsLocal => this == PhotonNetwork.player;
     public override string ToString() => "#" + ID + " '" + NickName + "'";
 }
 
@@ -87,7 +86,6 @@ public class PhotonStream
     readonly List<object> data;
     int next;
     public bool isWriting { get; }
-    public bool isReading => !isWriting;
     public PhotonStream(bool write, object[] incomingData) { isWriting = write; data = new List<object>(incomingData ?? new object[0]); }
     public void SendNext(object obj) => data.Add(obj);
     public object ReceiveNext() => data[next++];

@@ -514,10 +514,8 @@ namespace UnityEngine
     public class WebCamTexture : Texture
     {
         Texture2D frame;
-        public string deviceName { get; private set; }
-        public bool isPlaying => frame != null;
 
-        public WebCamTexture(string deviceName) { this.deviceName = deviceName; width = height = 16; }
+        public WebCamTexture(string deviceName) { width = height = 16; }
 
         public static WebCamDevice[] devices => string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WEBCAM_IMAGE"))
             ? new WebCamDevice[0] : new[] { new WebCamDevice { name = "back" }, new WebCamDevice { name = "front" } };
@@ -567,10 +565,7 @@ namespace UnityEngine
 
     public class Coroutine : YieldInstruction { }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public class WWWForm
     {

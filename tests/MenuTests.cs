@@ -314,12 +314,19 @@ public class MenuTests : GameTest
     public void Job24_SceneSwitch_KeepsTheKeptObjects()
     {
         Menu();
+        var loader = Find<LoadScene>();
+        UnityEngine.Object.DontDestroyOnLoad(loader);
+        loader.start_scene(1);
+        Engine.Run(0.2f);
+        Assert.Equal(1, Engine.LoadedScene);
+        Assert.False(nm);
         var kept = new GameObject("Kept", typeof(DDOL));
         var score = new GameObject("ScoreText", typeof(scoretext_script));
-        Find<LoadScene>().start_scene(2);
+        var player = GameObject.FindGameObjectWithTag("Player");
+        loader.start_scene(2);
         Engine.Frame();
         Assert.Equal(2, Engine.LoadedScene);
-        Assert.True(kept && score);
-        Assert.False(nm);
+        Assert.True(kept && score && player);
+        Assert.False(Find<controller>());
     }
 }
