@@ -115,6 +115,9 @@ public static class Scenes
         nm.m_Toggle = Field<Toggle>("FaceToggle", settings.transform);
         nm.music_Toggle = Field<Toggle>("MusicToggle", settings.transform);
         nm.notification_Toggle = Field<Toggle>("NotificationToggle", settings.transform);
+        nm.m_Toggle.onValueChanged.AddListener(nm.ChangeToggleValue);
+        nm.music_Toggle.onValueChanged.AddListener(nm.ChangeToggleValueMusic);
+        nm.notification_Toggle.onValueChanged.AddListener(nm.ChangeToggleValueNotification);
         nm.testa_ui = Obj("Head", settings.transform, typeof(Image));
         nm.papero_noface = Obj("NoFace", settings.transform, typeof(Image));
         nm.mask_testa_ui = Obj("Mask", settings.transform, typeof(Image));
@@ -310,6 +313,7 @@ public static class Scenes
         c.bassotto_paracadute_new = Carrier<bassotto_paracadute_script, paracadute_script>("bassotto_paracadute", 2);
         c.uccelletto_piccolo = Enemy<acquilotto_script>("uccelletto_piccolo");
         c.uccelletto_blu = Enemy<acquilotto_script>("uccelletto_blu");
+        foreach (var bird in new[] { c.acquilotto, c.uccelletto_piccolo, c.uccelletto_blu }) bird.GetComponent<acquilotto_script>().speed = 8f;
         c.bassotto_ombrello = Carrier<bassotto_ombrello_script, ombrello_script>("bassotto_ombrello", 2);
         c.dog = Enemy<script_dog>("dog");
         c.dog.tag = "dog";
@@ -334,6 +338,7 @@ public static class Scenes
         GameCommon();
         var c = Obj("Controller3", null, typeof(PhotonView), typeof(controller3)).GetComponent<controller3>();
         c.acquilotto = Enemy<acquilotto_script>("acquilotto");
+        c.acquilotto.GetComponent<acquilotto_script>().speed = 8f;
         c.bassotto_palloncino = Carrier<bassotto_palloncino_script, palloncino_script>("bassotto_palloncino", 1);
         c.bassotto_razzo = Enemy<bassotto_razzo_script>("bassotto_razzo");
         c.bassotto_paracadute = Carrier<bassotto_paracadute_script, paracadute_script>("bassotto_paracadute", 2);

@@ -949,7 +949,11 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn = true;
+        bool on = true;
+        public Events.UnityEvent onValueChanged = new Events.UnityEvent();
+
+        /// <summary>Setting a different value raises onValueChanged.</summary>
+        public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(); } }
     }
 }
 

@@ -103,6 +103,7 @@ public class GameSceneTests : GameTest
             c.bassotto_palloncino.GetComponent<bassotto_palloncino_script>().speed, c.bassotto_running.GetComponent<bassotto_running_script>().speed));
         Assert.Equal(2, Enemies());
         Assert.Equal(15, All<denaro_script>().Single().speed);
+        Assert.True(c.acquilotto.GetComponent<acquilotto_script>().speed > 0);
         Engine.Run(9f);
         Assert.Equal(4, Enemies());
     }

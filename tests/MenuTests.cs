@@ -146,22 +146,20 @@ public class MenuTests : GameTest
     {
         Menu();
         nm.m_Toggle.isOn = false;
-        nm.ChangeToggleValue();
         Assert.Equal((false, true, false, false), (nm.mask_testa_ui.activeSelf, nm.papero_noface.activeSelf, nm.profile_display.enabled, nm.button_cam.gameObject.activeSelf));
         nm.music_Toggle.isOn = false;
-        nm.ChangeToggleValueMusic();
         Assert.True(nm.GetComponent<AudioSource>().mute);
         Assert.False(parameter_script.usemusic_param);
         nm.notification_Toggle.isOn = false;
-        nm.ChangeToggleValueNotification();
         Assert.Equal("sub is:False", nm.notification_state.text);
         nm.notification_Toggle.isOn = true;
-        nm.ChangeToggleValueNotification();
         Assert.Equal("sub is:True", nm.notification_state.text);
 
         Menu();
         Assert.Equal((false, false, true), (nm.m_Toggle.isOn, nm.music_Toggle.isOn, nm.notification_Toggle.isOn));
         Assert.False(NetworkManager.UseYuorFace);
+        Assert.True(nm.GetComponent<AudioSource>().mute);
+        Assert.Equal((false, true, false), (nm.mask_testa_ui.activeSelf, nm.papero_noface.activeSelf, nm.button_cam.gameObject.activeSelf));
     }
 
     [Fact]
