@@ -77,10 +77,11 @@ public class Image_notification_item_script : MonoBehaviour {
 
 				}
 			}
-			// _password is used as the room name. The row and the server notification are removed
-			// as soon as the join is requested, before its result is known.
+			// _password is used as the room name. The row is hidden and the server notification
+			// removed as soon as the join is requested; the row stays until the list is rebuilt, so
+			// that a failed join still reaches OnPhotonJoinRoomFailed here.
 			PhotonNetwork.JoinRoom(_password);
-			Destroy(this.gameObject);
+			transform.localScale = new Vector2 (0, 0);
 			StartCoroutine(deletenotification());
 		}else{
 			Debug.Log ("not in lobby ");
@@ -116,12 +117,13 @@ public class Image_notification_item_script : MonoBehaviour {
 			Debug.Log("response1:" + www.downloadHandler.text);
 			Debug.Log("response2:" + www.downloadHandler.data);
 		}
+		www.Dispose();
 	}
 
 
 	/// <summary>
 	/// PUN calls this when the join fails, with code[0] holding the error code. The shared warning
-	/// label is shown and hidden again after 2 seconds.
+	/// label is shown and hidden again after 2 seconds, if this row is still there then.
 	/// </summary>
 	void OnPhotonJoinRoomFailed(object[] code){    // called when joining the room isn't successful
 

@@ -35,6 +35,7 @@ public class PhotoCaptureExample : MonoBehaviour
             StopWebCam();
         else
         {
+            currentCamIndex %= WebCamTexture.devices.Length;
             var cam = WebCamTexture.devices[currentCamIndex];
             Debug.Log("currentindex= " + currentCamIndex);
             tex = new WebCamTexture(cam.name);

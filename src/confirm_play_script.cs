@@ -32,7 +32,7 @@ public class confirm_play_script : MonoBehaviour
 
     void Start()
     {
-        // Shows extraMessage as it stands at Start; the push callbacks change the field later.
+        // Shows extraMessage as it stands at Start; the push callbacks show their result too.
         notification_label.text = extraMessage;
         // Stays empty until Sendmessage runs, and deletenotification posts whatever value it
         // holds.
@@ -62,10 +62,12 @@ public class confirm_play_script : MonoBehaviour
         OneSignal.PostNotification(notification, (responseSuccess) =>
         {
             extraMessage = "Notification posted successful! Delayed by about 30 secounds to give you time to press the home button to see a notification vs an in-app alert.\n" + Json.Serialize(responseSuccess);
+            notification_label.text = extraMessage;
             UnityEngine.Debug.Log(Json.Serialize(responseSuccess));
         }, (responseFailure) =>
         {
             extraMessage = "Notification failed to post:\n" + Json.Serialize(responseFailure);
+            notification_label.text = extraMessage;
             UnityEngine.Debug.Log(Json.Serialize(responseFailure));
         });
 

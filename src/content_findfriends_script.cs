@@ -73,13 +73,13 @@ public class content_findfriends_script : MonoBehaviour {
             {
                 UnityEngine.Debug.Log("risultato  nome:" + lista);
                 string[] lista_nome = lista.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+                // An entry without both fields is skipped.
+                if (lista_nome.Length < 2) continue;
 
                 spawnedGameObject = Instantiate(prefab);
                 spawnedGameObject.transform.SetParent(contentPanel);
                 spawnedGameObject.transform.localPosition = new Vector3(0, 0, 0);
                 Image_friend_item_script script = spawnedGameObject.GetComponent<Image_friend_item_script>();
-                // An entry with fewer than two fields throws here, ending the coroutine and
-                // leaving the later entries out.
                 script.Setup(lista_nome[0], lista_nome[1]);
 
 
@@ -96,6 +96,9 @@ public class content_findfriends_script : MonoBehaviour {
     public void GetNameUsers(string value)
 
     {
+        // Only the newest search runs: an earlier request still pending would read hs_get after
+        // this one has replaced it.
+        StopAllCoroutines();
         // Blank or whitespace-only input falls back to the same request OnEnable makes; other
         // input is sent untrimmed.
         if (value.Trim().Length > 0)

@@ -98,8 +98,6 @@ void OnEnable()
                      {
 
                     Debug.Log(" valori nuovi............." + lista_id.ToString());
-                    // Saved before the items are built; if a short entry throws below, later polls
-                    // see an equal reply and never rebuild.
                     esistente = lista_id;
 
                     foreach (Transform child in transform)
@@ -112,12 +110,13 @@ void OnEnable()
                     {
                         UnityEngine.Debug.Log("risultato1  nome:" + lista);
                         string[] lista_nome = lista.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                        // An entry without both fields is skipped.
+                        if (lista_nome.Length < 2) continue;
 
                         spawnedGameObject = Instantiate(prefab);
                         spawnedGameObject.transform.SetParent(contentPanel);
                         spawnedGameObject.transform.localPosition = new Vector3(0, 0, 0);
                         Image_notification_item_script script = spawnedGameObject.GetComponent<Image_notification_item_script>();
-                        // Each entry needs at least two fields, or this throws.
                         script.Setup(lista_nome[0], lista_nome[1]);
 
 

@@ -158,6 +158,7 @@ public class nameplayerpanel_script : MonoBehaviour {
 
 
 		}
+		www.Dispose();
 
 	}
 

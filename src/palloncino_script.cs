@@ -37,7 +37,7 @@ public class palloncino_script : MonoBehaviour
 
             myExplosionInstance = Instantiate(Explosion, transform.position, Quaternion.identity);
             // The explosion instance is removed after two seconds.
-            Destroy(myExplosionInstance,2);
+            Destroy(myExplosionInstance.gameObject,2);
 
             // Only the immediate parent falls here, unlike the umbrella and parachute which use
             // the grandparent.

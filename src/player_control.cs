@@ -443,7 +443,8 @@ public class player_control : Photon.PunBehaviour
     void RequestInterstitial()
     {
         string adUnitId = "YOUR_AD_UNIT_ID";
-        // Initialize an InterstitialAd.
+        // Initialize an InterstitialAd, after releasing the one it replaces.
+        if (interstitial != null) interstitial.Destroy();
         interstitial = new InterstitialAd(adUnitId);
         interstitial.OnAdFailedToLoad += HandleOnAdFailedToLoad;
         // Create an empty ad request.

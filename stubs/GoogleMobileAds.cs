@@ -60,6 +60,7 @@ namespace GoogleMobileAds.Api
         public InterstitialAd(string adUnitId) { }
         public void LoadAd(AdRequest request) => loaded = true;
         public bool IsLoaded() => loaded;
+        public void Destroy() => loaded = false;
 
         public void Show()
         {

@@ -1,6 +1,7 @@
 // Stand-in for Photon PUN classic and the Photon cloud it talks to: an in-process server of
 // rooms and a lobby, offline mode, PhotonViews with RPCs run here, player scores, and callbacks
-// delivered at once to every live script. The remote players of the stand-in server are played by
+// delivered at once to every live script; only a refused join by name answers on the next frame,
+// as the server's reply does. The remote players of the stand-in server are played by
 // the host through the calls at the end of PhotonNetwork; their own code does not run here.
 using System;
 using System.Collections.Generic;
@@ -199,7 +200,8 @@ public static class PhotonNetwork
         var found = serverRooms.FirstOrDefault(r => r.Name == roomName);
         if (found == null || found.Full || !found.IsOpen)
         {
-            Callback("OnPhotonJoinRoomFailed", new object[] { new object[] { found == null ? (short)32758 : (short)32765, found == null ? "Game does not exist" : "Game full" } });
+            var code = new object[] { found == null ? (short)32758 : (short)32765, found == null ? "Game does not exist" : "Game full" };
+            Engine.incoming.Add(() => Callback("OnPhotonJoinRoomFailed", new object[] { code }));
             return false;
         }
         found.Add(player);

@@ -143,6 +143,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Engine.AddTimer(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddTimer(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.timers.RemoveAll(t => t.owner == this);
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -509,21 +510,22 @@ namespace UnityEngine
         public string name { get; internal set; }
     }
 
-    // A device stand-in: a phone's back and front camera, both showing the PNG file named by the
-    // setting WEBCAM_IMAGE; without the setting there is no camera.
+    // A device stand-in: one camera for each PNG file that the setting WEBCAM_IMAGE names (separated
+    // by the path separator), showing that file; without the setting there is no camera.
     public class WebCamTexture : Texture
     {
         Texture2D frame;
+        readonly string file;
 
-        public WebCamTexture(string deviceName) { width = height = 16; }
+        public WebCamTexture(string deviceName) { file = deviceName; width = height = 16; }
 
-        public static WebCamDevice[] devices => string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WEBCAM_IMAGE"))
-            ? new WebCamDevice[0] : new[] { new WebCamDevice { name = "back" }, new WebCamDevice { name = "front" } };
+        public static WebCamDevice[] devices => (Environment.GetEnvironmentVariable("WEBCAM_IMAGE") ?? "")
+            .Split(Path.PathSeparator, StringSplitOptions.RemoveEmptyEntries).Select(f => new WebCamDevice { name = f }).ToArray();
 
         public void Play()
         {
             frame = new Texture2D(2, 2);
-            frame.LoadImage(File.ReadAllBytes(Environment.GetEnvironmentVariable("WEBCAM_IMAGE")));
+            frame.LoadImage(File.ReadAllBytes(file));
             width = frame.width;
             height = frame.height;
         }
@@ -570,7 +572,8 @@ namespace UnityEngine
     public class WWWForm
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
+        // A null value throws, as the engine's text encoding does.
+        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? throw new ArgumentNullException("s")));
     }
 
     // A GET that completes within the constructor.
@@ -636,6 +639,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static readonly List<Timer> timers = new List<Timer>();
+        internal static readonly List<Action> incoming = new List<Action>();
         static readonly List<(Object obj, float due)> doomed = new List<(Object, float)>();
         static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
@@ -676,10 +680,11 @@ namespace UnityEngine
             foreach (var root in roots.Except(before).ToList()) if (root.active) Activate(root);
         }
 
-        /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, Invoke timers, OnGUI,
+        /// <summary>Runs one frame: the host's own destroys since the last frame, then Start, FixedUpdate, Update, coroutines, Invoke timers, OnGUI,
         /// end-of-frame coroutines, then due destroys and a pending scene load.</summary>
         public static void Frame(float deltaTime = 0.1f)
         {
+            DestroyDue();
             FrameCount++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
@@ -688,6 +693,7 @@ namespace UnityEngine
                 foreach (var b in fresh) { b.started = true; if (Object.Alive(b)) Call(b, "Start", new object[0]); }
             foreach (var b in Running()) if (Object.Alive(b)) Call(b, "FixedUpdate", new object[0]);
             foreach (var b in Running()) if (Object.Alive(b)) Call(b, "Update", new object[0]);
+            foreach (var reply in incoming.ToList()) { incoming.Remove(reply); reply(); }
             foreach (var r in routines.ToList())
                 if (!r.endOfFrame && FrameCount >= r.frame && Time.time >= r.until) Step(r);
             foreach (var t in timers.ToList())
@@ -700,8 +706,13 @@ namespace UnityEngine
             atEndOfFrame = true;
             foreach (var r in routines.ToList()) if (r.endOfFrame && FrameCount >= r.frame) { r.endOfFrame = false; Step(r); }
             atEndOfFrame = false;
-            foreach (var d in doomed.ToList()) if (d.due <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
+            DestroyDue();
             if (pendingScene >= 0) { int index = pendingScene; pendingScene = -1; LoadScene(index); }
+        }
+
+        static void DestroyDue()
+        {
+            foreach (var d in doomed.ToList()) if (d.due <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
         }
 
         public static void Run(float seconds, float deltaTime = 0.1f)
@@ -723,7 +734,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var root in roots.ToList()) DestroyNow(root);
-            roots.Clear(); routines.Clear(); timers.Clear(); doomed.Clear(); scenes.Clear(); resources.Clear();
+            roots.Clear(); routines.Clear(); timers.Clear(); incoming.Clear(); doomed.Clear(); scenes.Clear(); resources.Clear();
             touches = new Touch[0];
             pendingScene = LoadedScene = -1;
             FrameCount = 0;

@@ -215,9 +215,10 @@ public class GameSceneTests : GameTest
         Assert.False(dog);
         Assert.False(stray);
 
+        Find<controller>().bassotto_palloncino.transform.GetChild(0).GetComponent<SpriteRenderer>().color = Color.clear;
         var carrier = Enemy(c => c.bassotto_palloncino);
         var balloon = carrier.transform.GetChild(0).gameObject;
-        Assert.NotEqual(Color.white, balloon.GetComponent<SpriteRenderer>().color);
+        Assert.NotEqual(Color.clear, balloon.GetComponent<SpriteRenderer>().color);
         Engine.Trigger(player, balloon);
         Assert.Equal((true, "falling"), (carrier.GetComponent<Rigidbody>().useGravity, carrier.GetComponent<Animator>().playedState));
         Assert.Equal("score:1", Text("score"));

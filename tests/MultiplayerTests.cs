@@ -83,6 +83,7 @@ public class MultiplayerTests : GameTest
         nm.PanelRomms.SetActive(true);
         Engine.Frame();
         Click(nm.PanelRomms.GetComponentsInChildren<RoomListItem_script>()[0]);
+        Engine.Frame();
         Assert.False(PhotonNetwork.inRoom);
         Assert.Equal("Sorry, but you can not join this game.\n Try changing game name", nm.waiting_text.text);
     }
@@ -147,6 +148,7 @@ public class MultiplayerTests : GameTest
     {
         Environment.SetEnvironmentVariable("ONESIGNAL_USER_ID", "me");
         Web("adduser.php", "userid", "eve", "username", "Eve");
+        Web("createnotification.php", "userid", "me", "author", "", "password_game", "76");
         Web("createnotification.php", "userid", "me", "author", "eve", "password_game", "77");
         PhotonNetwork.HostRemoteRoom("77", "Eve", visible: false);
         Menu();
@@ -157,7 +159,7 @@ public class MultiplayerTests : GameTest
 
         Click(rows[0].transform.GetChild(1));
         Assert.Equal("77", PhotonNetwork.room.Name);
-        Assert.Equal("", Web("getallnotification.php", "userid", "me"));
+        Assert.Equal(",76;", Web("getallnotification.php", "userid", "me"));
         Engine.Frame();
         Assert.Equal(1, Engine.LoadedScene);
     }
@@ -175,12 +177,15 @@ public class MultiplayerTests : GameTest
         Engine.Run(5.2f);
         Assert.Equal(rows, nm.NotificationPanel.GetComponentsInChildren<Image_notification_item_script>());
 
+        Click(rows[1].transform.GetChild(2));
         Click(rows[0].transform.GetChild(1));
+        Engine.Frame();
         Assert.False(PhotonNetwork.inRoom);
         Assert.Equal("Sorry, seems this game is gone!", Text("warning"));
         Assert.Equal(1f, GameObject.FindGameObjectWithTag("warning").transform.localScale.x);
-        Click(rows[1].transform.GetChild(2));
-        Engine.Frame();
+        Engine.Run(2.1f);
+        Assert.Equal(0f, GameObject.FindGameObjectWithTag("warning").transform.localScale.x);
+        Engine.Run(2.5f);
         Assert.Empty(nm.NotificationPanel.GetComponentsInChildren<Image_notification_item_script>());
         Assert.Equal("", Web("getallnotification.php", "userid", "me"));
     }
