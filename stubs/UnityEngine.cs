@@ -680,8 +680,9 @@ namespace UnityEngine
             foreach (var root in roots.Except(before).ToList()) if (root.active) Activate(root);
         }
 
-        /// <summary>Runs one frame: the host's own destroys since the last frame, then Start, FixedUpdate, Update, coroutines, Invoke timers, OnGUI,
-        /// end-of-frame coroutines, then due destroys and a pending scene load.</summary>
+        /// <summary>Runs one frame: the host's own destroys since the last frame, then Start,
+        /// FixedUpdate, Update, Photon replies, coroutines, Invoke timers, OnGUI, end-of-frame
+        /// coroutines, then due destroys and a pending scene load.</summary>
         public static void Frame(float deltaTime = 0.1f)
         {
             DestroyDue();
