@@ -384,7 +384,7 @@ public class NetworkManager : PunBehaviour
     {
         Debug.Log("script netw was enabled");
         // Polls the notification count immediately and then every five seconds while this
-        // component is enabled; the repeat is not cancelled in the shown code.
+        // component is enabled; nothing cancels the repeat.
         InvokeRepeating("get_number_notification", 0.0f, 5.0f);
 
         if(PlayerPrefs.HasKey("ToggleValueFace"))

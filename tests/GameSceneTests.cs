@@ -19,7 +19,7 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
-    public void Job16_VersusGame_SpawnsThePlayerThenWaves()
+    public void VersusGame_SpawnsThePlayerThenWaves()
     {
         NetworkManager.UseMusic = true;
         var player = TwoPlayerGame(out _);
@@ -82,7 +82,7 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
-    public void Job17_CoopFruitLevel_RowThenLevelThree()
+    public void CoopFruitLevel_RowThenLevelThree()
     {
         SinglePlayerGame(2);
         Engine.Run(2.1f);
@@ -94,7 +94,7 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
-    public void Job18_CoopEndlessLevel_WavesFromItsOwnPools()
+    public void CoopEndlessLevel_WavesFromItsOwnPools()
     {
         SinglePlayerGame(3);
         var c = Find<controller3>();
@@ -109,7 +109,7 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
-    public void Job19_Player_ScoresDiesSavesPostsAndGoesBackToTheMenu()
+    public void Player_ScoresDiesSavesPostsAndGoesBackToTheMenu()
     {
         PhotonNetwork.playerName = "Ann";
         var player = SinglePlayerGame();
@@ -179,7 +179,7 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
-    public void Job20_Flight_TouchPushesTheOwnersPlayerOnly()
+    public void Flight_TouchPushesTheOwnersPlayerOnly()
     {
         var player = TwoPlayerGame(out var other);
         player.transform.position = new Vector3(0, 0, 0);
@@ -198,7 +198,7 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
-    public void Job21_ObstaclesAndPickups_MoveFallAreEatenAndRemoved()
+    public void ObstaclesAndPickups_MoveFallAreEatenAndRemoved()
     {
         var player = SinglePlayerGame();
         var dog = Enemy(c => c.dog);

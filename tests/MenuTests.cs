@@ -8,7 +8,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
     [Fact]
-    public void Job01_MenuStart_RestoresWhatWasSaved()
+    public void MenuStart_RestoresWhatWasSaved()
     {
         PlayerPrefs.SetString("PlayerName", "Ann");
         PlayerPrefs.SetInt("ColorFace", 3);
@@ -55,7 +55,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job02_PlayerName_IsFilteredSavedAndShared()
+    public void PlayerName_IsFilteredSavedAndShared()
     {
         Menu();
         nm.NamePlayerPanel.GetComponent<nameplayerpanel_script>().SetPlayerName(" Zoë_9-9 !");
@@ -80,7 +80,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job03_NameRegistration_PostsNameAndPushIdThenOpensSettings()
+    public void NameRegistration_PostsNameAndPushIdThenOpensSettings()
     {
         Environment.SetEnvironmentVariable("ONESIGNAL_USER_ID", "device-1");
         Menu();
@@ -120,7 +120,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job04_AvatarColour_CyclesAndIsSaved()
+    public void AvatarColour_CyclesAndIsSaved()
     {
         Menu();
         nm.playersettingsingle.SetActive(true);
@@ -142,7 +142,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job05_SettingsToggles_TakeEffectAndAreRestored()
+    public void SettingsToggles_TakeEffectAndAreRestored()
     {
         Menu();
         nm.m_Toggle.isOn = false;
@@ -163,7 +163,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job06_InvitationBadge_CountsPendingInvitations()
+    public void InvitationBadge_CountsPendingInvitations()
     {
         Environment.SetEnvironmentVariable("ONESIGNAL_USER_ID", "me");
         Menu();
@@ -192,7 +192,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job07_SinglePlayerStart_LoadsTheGameOffline()
+    public void SinglePlayerStart_LoadsTheGameOffline()
     {
         Menu();
         Scenes.Press("SinglePlayerButton");
@@ -206,7 +206,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job13_PastMatches_ListedNewestFirstAndDeleted()
+    public void PastMatches_ListedNewestFirstAndDeleted()
     {
         PlayerPrefs.SetString("Scores", "Eve,3,5,02/01/2026,10:00:00,Ann,1;Single,Player,7,01/01/2026,09:00:00,Ann,0");
         NetworkManager.openscorepanel = 1;
@@ -223,7 +223,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job14_HighScores_ShowTheTableAndScrollByTouch()
+    public void HighScores_ShowTheTableAndScrollByTouch()
     {
         string Hash(string s) => Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(s))).ToLower();
         Web("addscore.php?name=Bob&score=3&hash=" + Hash("Bob3YOUR_SECRET_KEY") + "&date=01/01/2026");
@@ -240,7 +240,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job15_AvatarPhoto_SavedRoundAndShown()
+    public void AvatarPhoto_SavedRoundAndShown()
     {
         var image = new Texture2D(160, 120);
         image.SetPixels(Enumerable.Repeat(Color.green, 160 * 120).ToArray());
@@ -279,7 +279,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job22_Ads_BannerLaysOutTheMenuAndGoesWithItsObject()
+    public void Ads_BannerLaysOutTheMenuAndGoesWithItsObject()
     {
         Menu();
         Assert.True(GoogleMobileAds.AdDevice.BannerShown);
@@ -290,7 +290,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job23_Push_StartsAndLogsNotificationsAndMessages()
+    public void Push_StartsAndLogsNotificationsAndMessages()
     {
         Environment.SetEnvironmentVariable("ONESIGNAL_USER_ID", "me");
         Menu();
@@ -309,7 +309,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job24_SceneSwitch_KeepsTheKeptObjects()
+    public void SceneSwitch_KeepsTheKeptObjects()
     {
         Menu();
         var loader = Find<LoadScene>();

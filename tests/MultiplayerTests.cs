@@ -7,7 +7,7 @@ using Xunit;
 public class MultiplayerTests : GameTest
 {
     [Fact]
-    public void Job08_RandomMatch_JoinsAnOpenRoomAndStarts()
+    public void RandomMatch_JoinsAnOpenRoomAndStarts()
     {
         Menu();
         Assert.True(nm.creaRoomBtn.GetComponent<Button>().interactable);
@@ -44,7 +44,7 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
-    public void Job09_RoomList_OneRowPerVisibleRoom_AClickJoins()
+    public void RoomList_OneRowPerVisibleRoom_AClickJoins()
     {
         Menu();
         PhotonNetwork.HostRemoteRoom("7", "Eve");
@@ -89,7 +89,7 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
-    public void Job10_FindFriends_ListsMatchesAndAClickOpensTheConfirmPanel()
+    public void FindFriends_ListsMatchesAndAClickOpensTheConfirmPanel()
     {
         Web("adduser.php", "userid", "a", "username", "Ann");
         Web("adduser.php", "userid", "b", "username", "Bob");
@@ -116,7 +116,7 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
-    public void Job11_InviteFriend_PushesMakesAHiddenRoomAndStoresTheInvitation()
+    public void InviteFriend_PushesMakesAHiddenRoomAndStoresTheInvitation()
     {
         Environment.SetEnvironmentVariable("ONESIGNAL_USER_ID", "me");
         Web("adduser.php", "userid", "me", "username", "Ann");
@@ -144,7 +144,7 @@ public class MultiplayerTests : GameTest
     }
 
     [Fact]
-    public void Job12_ReceivedInvitations_JoinEntersTheInvitersRoom()
+    public void ReceivedInvitations_JoinEntersTheInvitersRoom()
     {
         Environment.SetEnvironmentVariable("ONESIGNAL_USER_ID", "me");
         Web("adduser.php", "userid", "eve", "username", "Eve");
