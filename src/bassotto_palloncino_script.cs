@@ -29,7 +29,7 @@ public class bassotto_palloncino_script : MonoBehaviour
 
         // Needs a first child with a SpriteRenderer; without one this throws before the balloon is
         // shown.
-        gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().color = colors[Random.Range(0,7)];
+        gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().color = colors[Random.Range(0, colors.Length)];
     }
 
     void Update()

@@ -132,7 +132,7 @@ public class controller : Photon.PunBehaviour
             {
                 // Integer Random.Range excludes the max, giving x 40–89 and y 5–29.
                 Vector3 position2 = new Vector3(Random.Range(40, 90), Random.Range(5, 30), 0);
-                int randomfruits = Random.Range(0, 3);
+                int randomfruits = Random.Range(0, fruits.Length);
                 pv.RPC("FireGold", PhotonTargets.All, randomfruits, position2);
             }
             
@@ -196,7 +196,7 @@ public class controller : Photon.PunBehaviour
             {
                 // Gives the first fruit's x. FireGoldRandom extends the row 45 units to the right.
                 Vector3 position2 = new Vector3(Random.Range(40, 60), Random.Range(5, 30), 0);
-                int randomfruits = Random.Range(0, 3);
+                int randomfruits = Random.Range(0, fruits.Length);
                 pv.RPC("FireGoldRandom", PhotonTargets.All, randomfruits, position2);
             }
 
@@ -219,7 +219,7 @@ public class controller : Photon.PunBehaviour
                 Vector3 position2 = new Vector3(Random.Range(40, 60), Random.Range(5, 30), 0);
                 int randomEnemy = Random.Range(0, 5);
                 int randomEnemyTerra = Random.Range(7, 10);
-                int randomfruits = Random.Range(0, 3);
+                int randomfruits = Random.Range(0, fruits.Length);
                 pv.RPC("Fire", PhotonTargets.All, randomEnemy, position);
                 pv.RPC("FireTerra", PhotonTargets.All, randomEnemyTerra, position01);
                 pv.RPC("FireGold", PhotonTargets.All, randomfruits, position2);
@@ -252,7 +252,7 @@ public class controller : Photon.PunBehaviour
             if (pv.isMine)
             {
                 Vector3 position2 = new Vector3(Random.Range(40, 60), Random.Range(5, 30), 0);
-                int randomfruits = Random.Range(0, 3);
+                int randomfruits = Random.Range(0, fruits.Length);
                 pv.RPC("FireGoldRandom", PhotonTargets.All, randomfruits, position2);
             }
 
@@ -274,7 +274,7 @@ public class controller : Photon.PunBehaviour
                 Vector3 position2 = new Vector3(Random.Range(40, 60), Random.Range(5, 30), 0);
                 int randomEnemy = Random.Range(0, 6);
                 int randomEnemyTerra = Random.Range(7, 11);
-                int randomfruits = Random.Range(0, 3);
+                int randomfruits = Random.Range(0, fruits.Length);
                 pv.RPC("Fire", PhotonTargets.All, randomEnemy, position);
                 pv.RPC("FireTerra", PhotonTargets.All, randomEnemyTerra, position01);
                 pv.RPC("FireGold", PhotonTargets.All, randomfruits, position2);
@@ -302,7 +302,7 @@ public class controller : Photon.PunBehaviour
             if (pv.isMine)
             {
                 Vector3 position2 = new Vector3(Random.Range(40, 60), Random.Range(5, 30), 0);
-                int randomfruits = Random.Range(0, 3);
+                int randomfruits = Random.Range(0, fruits.Length);
                 pv.RPC("FireGoldRandom", PhotonTargets.All, randomfruits, position2);
             }
 
@@ -325,7 +325,7 @@ public class controller : Photon.PunBehaviour
                 Vector3 position2 = new Vector3(Random.Range(40, 60), Random.Range(5, 30), 0);
                 int randomEnemy = Random.Range(0, 7);
                 int randomEnemyTerra = Random.Range(7, 12);
-                int randomfruits = Random.Range(0, 3);
+                int randomfruits = Random.Range(0, fruits.Length);
                 pv.RPC("Fire", PhotonTargets.All, randomEnemy, position);
                 pv.RPC("FireTerra", PhotonTargets.All, randomEnemyTerra, position01);
                 pv.RPC("FireGold", PhotonTargets.All, randomfruits, position2);

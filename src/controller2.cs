@@ -89,7 +89,7 @@ public class controller2 : Photon.PunBehaviour
             if (pv.isMine)
             {
                 Vector3 position = new Vector3(Random.Range(40, 60), Random.Range(5, 30), 0);
-                int randomfruits = Random.Range(0, 3);
+                int randomfruits = Random.Range(0, fruits.Length);
                 pv.RPC("FireGold", PhotonTargets.All, randomfruits, position);
             }
 

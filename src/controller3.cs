@@ -118,7 +118,7 @@ public class controller3 : Photon.PunBehaviour
                 Vector3 position2 = new Vector3(Random.Range(40, 60), Random.Range(5, 30), 0);
                 int randomEnemy = Random.Range(0, 4);
                 int randomEnemyTerra = Random.Range(4, 6);
-                int randomfruits = Random.Range(0, 3);
+                int randomfruits = Random.Range(0, fruits.Length);
                 pv.RPC("Fire", PhotonTargets.All, randomEnemy, position);
                 pv.RPC("FireTerra", PhotonTargets.All, randomEnemyTerra, position01);
                 pv.RPC("FireGold", PhotonTargets.All, randomfruits, position2);
