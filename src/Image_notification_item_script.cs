@@ -19,8 +19,6 @@ public class Image_notification_item_script : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Button button_join_row = GetComponent<Button>();
-
 		GameObject join_notification_button = this.transform.GetChild (1).gameObject;
 
 		join_notification_button.GetComponent<Button> ().onClick.AddListener (ClickedButtonFriend);
@@ -66,8 +64,6 @@ public class Image_notification_item_script : MonoBehaviour {
 		if (PhotonNetwork.insideLobby) {
 
 			Debug.Log ("inside lobby");
-			RoomOptions room_options2 = new RoomOptions ();
-			room_options2.MaxPlayers = 2;
 
 			RoomInfo[] rinfos = PhotonNetwork.GetRoomList ();
 			foreach (RoomInfo room in rinfos) {

@@ -79,8 +79,7 @@ public class confirm_play_script : MonoBehaviour
         using (var rng = new System.Security.Cryptography.RNGCryptoServiceProvider())
             rng.GetBytes(randomBytes);
         // Gives a room name from 1 to 9999; for example 10000 % 9999 = 1, plus 1, makes room "2".
-        // The remainder is below 9999, so the cast to int cannot overflow.
-        password_random = ((int)(BitConverter.ToUInt32(randomBytes, 0) % 9999) + 1).ToString();
+        password_random = (BitConverter.ToUInt32(randomBytes, 0) % 9999 + 1).ToString();
         // The room is only made while in a lobby, yet the form below still posts the number.
         if (PhotonNetwork.insideLobby)
         {

@@ -356,15 +356,13 @@ public class controller : Photon.PunBehaviour
     [PunRPC]
     void Fire(int enemy_number, Vector3 pos)
     {
-        GameObject ObjectConstruct; 
-        ObjectConstruct = (GameObject)Instantiate(enemies[enemy_number], pos, Quaternion.identity);
+        Instantiate(enemies[enemy_number], pos, Quaternion.identity);
     }
 
     [PunRPC]
     void FireTerra(int enemyTerra_number, Vector3 posTerra)
     {
-        GameObject ObjectConstruct;
-        ObjectConstruct = (GameObject)Instantiate(enemies[enemyTerra_number], posTerra, Quaternion.identity);
+        Instantiate(enemies[enemyTerra_number], posTerra, Quaternion.identity);
     }
 
 
@@ -375,7 +373,7 @@ public class controller : Photon.PunBehaviour
     void FireGold(int fruits_number, Vector3 pos)
     {
         GameObject ObjectConstruct;
-        ObjectConstruct = (GameObject)Instantiate(fruits[fruits_number], pos, Quaternion.identity);
+        ObjectConstruct = Instantiate(fruits[fruits_number], pos, Quaternion.identity);
         ObjectConstruct.GetComponent<denaro_script>().speed = 7;
     }
 
@@ -389,7 +387,7 @@ public class controller : Photon.PunBehaviour
         for (int i = 0; i < 10; i++)
         {
             GameObject ObjectConstruct;
-            ObjectConstruct = (GameObject)Instantiate(fruits[fruits_number], pos + new Vector3(5 * i, 0, 0), Quaternion.identity);
+            ObjectConstruct = Instantiate(fruits[fruits_number], pos + new Vector3(5 * i, 0, 0), Quaternion.identity);
             ObjectConstruct.GetComponent<denaro_script>().speed = 35;
         }
     }

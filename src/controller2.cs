@@ -83,8 +83,6 @@ public class controller2 : Photon.PunBehaviour
         // once unless frames are shorter than 0.005 s.
         while (timepass < 0.005f)
         {
-            Quaternion spawnRotation = Quaternion.identity;
-
             var pv = PhotonView.Get(this);
             if (pv.isMine)
             {
@@ -114,7 +112,7 @@ public class controller2 : Photon.PunBehaviour
         for (int i = 0; i < 10; i++)
         {
             GameObject ObjectConstruct;
-            ObjectConstruct = (GameObject)Instantiate(fruits[fruits_number], pos + new Vector3(5 * i, 0, 0), Quaternion.identity);
+            ObjectConstruct = Instantiate(fruits[fruits_number], pos + new Vector3(5 * i, 0, 0), Quaternion.identity);
             ObjectConstruct.GetComponent<denaro_script>().speed = 35;
         }
     }

@@ -108,8 +108,6 @@ public class controller3 : Photon.PunBehaviour
 
         while (true)
         {
-            Quaternion spawnRotation = Quaternion.identity;
-
             var pv = PhotonView.Get(this);
             if (pv.isMine)
             {
@@ -142,22 +140,20 @@ public class controller3 : Photon.PunBehaviour
     [PunRPC]
     void Fire(int enemy_number, Vector3 pos)
     {
-        GameObject ObjectConstruct;
-        ObjectConstruct = (GameObject)Instantiate(enemies[enemy_number], pos, Quaternion.identity);
+        Instantiate(enemies[enemy_number], pos, Quaternion.identity);
     }
 
     [PunRPC]
     void FireTerra(int enemyTerra_number, Vector3 posTerra)
     {
-        GameObject ObjectConstruct;
-        ObjectConstruct = (GameObject)Instantiate(enemies[enemyTerra_number], posTerra, Quaternion.identity);
+        Instantiate(enemies[enemyTerra_number], posTerra, Quaternion.identity);
     }
 
     [PunRPC]
     void FireGold(int fruits_number, Vector3 pos)
     {
         GameObject ObjectConstruct;
-        ObjectConstruct = (GameObject)Instantiate(fruits[fruits_number], pos, Quaternion.identity);
+        ObjectConstruct = Instantiate(fruits[fruits_number], pos, Quaternion.identity);
         // One fruit at speed 15.
         ObjectConstruct.GetComponent<denaro_script>().speed = 15;
     }

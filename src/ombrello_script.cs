@@ -35,9 +35,8 @@ public class ombrello_script : MonoBehaviour
 
 
 
-            ParticleSystem myExplosionInstance;
 
-            myExplosionInstance = Instantiate(Explosion, transform.position, Quaternion.identity);
+            Instantiate(Explosion, transform.position, Quaternion.identity);
 
             // Turning on gravity on the carrier's Rigidbody is what makes it fall after the
             // umbrella is gone.

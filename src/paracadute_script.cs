@@ -32,10 +32,9 @@ public class paracadute_script : MonoBehaviour
 
 
 
-            ParticleSystem myExplosionInstance;
 
 
-            myExplosionInstance = Instantiate(Explosion, transform.position, Quaternion.identity);
+            Instantiate(Explosion, transform.position, Quaternion.identity);
 
             // The parachute sits two levels below the carrier; moving it in the hierarchy breaks
             // these lookups.
