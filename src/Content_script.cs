@@ -27,23 +27,23 @@ public class Content_script : MonoBehaviour
         UnityEngine.Debug.Log("Refreshdiplay ");
 
         // Missing key returns an empty string, giving no records and no items.
-        string temp0 = PlayerPrefs.GetString("Scores");
+        string saved_scores = PlayerPrefs.GetString("Scores");
         // Records are separated by ";", and each holds seven ","-separated fields.
-        string[] temp1 = temp0.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+        string[] records = saved_scores.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
 
-        foreach (string count in temp1)
+        foreach (string record in records)
         {
 
             // RemoveEmptyEntries drops empty fields, shifting the later ones; fewer than seven
             // then throws and stops the loop.
-            string[] temp2 = count.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+            string[] fields = record.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
 
             spawnedGameObject = Instantiate(prefab);
             spawnedGameObject.transform.SetParent(contentPanel);
             spawnedGameObject.transform.localPosition = new Vector3(0, 0, 0);
             Image_script script = spawnedGameObject.GetComponent<Image_script>();
             // Existing items are kept, so each call adds a full copy of every record.
-            script.Setup((temp2[0]).ToString(), (temp2[1]).ToString(), (temp2[2]).ToString(), (temp2[3]).ToString(), (temp2[4]).ToString(), (temp2[5]).ToString(), temp2[6]);
+            script.Setup(fields[0], fields[1], fields[2], fields[3], fields[4], fields[5], fields[6]);
 
 
       

@@ -119,7 +119,7 @@ public class player_control : Photon.PunBehaviour
         if (PhotonNetwork.offlineMode)
         {
             scores = scores + ("score:" + PhotonNetwork.player.GetScore());
-            score_obj.GetComponent<Text>().text = scores; ;
+            score_obj.GetComponent<Text>().text = scores;
         }
         else
         {
@@ -361,19 +361,13 @@ public class player_control : Photon.PunBehaviour
 
     void aggiorna_scoreboard()
     {
-        int player1_int = 0;
-        player1_int = PhotonNetwork.player.GetScore();
-
         string data_attuale = DateTime.Now.ToString("dd/MM/yyyy");
         string ora_attuale = DateTime.Now.ToString("HH:mm:ss");
 
-        string s0;
-        string s1 = PhotonNetwork.player.GetScore().ToString();
-        string s2;
-        string p1 = "";
-        p1 = PlayerPrefs.GetString("Scores");
-        var v1 = p1.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
-        System.Collections.Generic.List<string> slist = new System.Collections.Generic.List<string>(v1);
+        string my_score = PhotonNetwork.player.GetScore().ToString();
+        string saved_scores = PlayerPrefs.GetString("Scores");
+        var records = saved_scores.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+        System.Collections.Generic.List<string> slist = new System.Collections.Generic.List<string>(records);
         if (slist.Count == 30)
         {
             slist.RemoveAt(29);
@@ -381,21 +375,18 @@ public class player_control : Photon.PunBehaviour
 
         if (PhotonNetwork.offlineMode)
         {
-            s0 = "Single";
-            s2 = "Player";
-            slist.Insert(0, s0 + "," + s2 + "," + s1 + "," + data_attuale + "," + ora_attuale + "," + PhotonNetwork.playerName + "," + winner);
+            slist.Insert(0, "Single" + "," + "Player" + "," + my_score + "," + data_attuale + "," + ora_attuale + "," + PhotonNetwork.playerName + "," + winner);
             StartCoroutine(PostScores(PhotonNetwork.playerName, PhotonNetwork.player.GetScore(), data_attuale));
         }
         else
         {
             enemyName = PhotonNetwork.otherPlayers[0].NickName;
-            slist.Insert(0, enemyName + "," + enemyScore + "," + s1 + "," + data_attuale + "," + ora_attuale + "," + PhotonNetwork.playerName + "," + winner);
+            slist.Insert(0, enemyName + "," + enemyScore + "," + my_score + "," + data_attuale + "," + ora_attuale + "," + PhotonNetwork.playerName + "," + winner);
 
         }
-        var v2 = slist.ToArray();
-        p1 = string.Join(";", v2);
+        saved_scores = string.Join(";", slist.ToArray());
 
-        PlayerPrefs.SetString("Scores", p1);
+        PlayerPrefs.SetString("Scores", saved_scores);
 
         NetworkManager.openscorepanel = 1;
     }
