@@ -25,12 +25,12 @@ namespace Firebase.Messaging
     public static class FirebaseMessaging
     {
         static readonly string token = Guid.NewGuid().ToString("N");
-        static EventHandler<TokenReceivedEventArgs> tokenHandlers;
 
+        // The token is already there, so each handler gets it as it is added; none is kept.
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived
         {
-            add { tokenHandlers += value; value(null, new TokenReceivedEventArgs(token)); }
-            remove { tokenHandlers -= value; }
+            add => value(null, new TokenReceivedEventArgs(token));
+            remove { }
         }
 
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
@@ -38,7 +38,7 @@ namespace Firebase.Messaging
         /// <summary>Host-facing: a message arrives for this device.</summary>
         public static void Deliver(FirebaseMessage message) => MessageReceived?.Invoke(null, new MessageReceivedEventArgs(message));
 
-        public static void Reset() { tokenHandlers = null; MessageReceived = null; }
+        public static void Reset() => MessageReceived = null;
     }
 }
 

@@ -58,7 +58,8 @@ public class GameService
                     invitations.Add((Field("userid"), Field("author"), Field("password_game")));
                     return Results.Text("created");
                 case "getallnotification.php":
-                    return Results.Text(string.Concat(invitations.Where(i => i.userid == Field("userid")).Select(i => NameOf(i.author) + "," + i.password + ";")));
+                    string userid = Field("userid");
+                    return Results.Text(string.Concat(invitations.Where(i => i.userid == userid).Select(i => NameOf(i.author) + "," + i.password + ";")));
                 case "deletenotification.php":
                     string author = Field("author"), password = Field("password_game");
                     int removed = invitations.RemoveAll(i => i.password == password && (i.author == author || NameOf(i.author) == author));
